@@ -1,0 +1,41 @@
+using UnityEngine;
+
+public class MovePauseBar : MonoBehaviour {
+
+	private RectTransform rectTransform;
+
+	private Vector3 pos1;
+	private Vector3 pos2;
+	private Vector3 pos3;
+
+	// Use this for initialization
+	void Start () {
+
+		rectTransform = this.GetComponent<RectTransform>();
+
+		pos1 = new Vector3(-55.0f,-80.0f,0.0f);
+		pos2 = new Vector3(-135.0f,-80.0f,0.0f);
+		pos3 = new Vector3(0.0f,-80.0f,0.0f);
+
+	}
+	
+	// Update is called once per frame
+	void Update () {
+
+		// The bar is moved left as the level gains digits: 100 or more goes to -135, 10 or more to
+		// -55, below that 0.
+		if (AppSettings.Level >= 100) {
+
+			rectTransform.anchoredPosition = pos2;
+		}
+		else if (AppSettings.Level >= 10) {
+
+			rectTransform.anchoredPosition = pos1;
+		}
+		else {
+
+			rectTransform.anchoredPosition = pos3;
+		}
+
+	}
+}
