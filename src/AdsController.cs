@@ -29,6 +29,7 @@ public class AdsController : MonoBehaviour
 						if (ObscuredPrefs.GetBool ("wasSoundEnabled"))
 							SoundManagerScript.GetInstance ().UnMute ();
 						Time.timeScale = 1;
+						Application.LoadLevel (1);
 						RGPluginsLogs.Log("You have successfully seen the video ad. Here is the reward.");
 					}
 				});

@@ -21,8 +21,6 @@ public class MenuAnimationScript : MonoBehaviour, UnityEngine.EventSystems.IEven
 			player = AppSettings.PlayerObject.GetComponent<Animator>();
 			if(IsRandomAnimationEnabled)
 			{
-				// Started here and again in Start on the first enable, so two RandomAnimations
-				// loops can run at once.
 				StartCoroutine ("RandomAnimations");
 			}
 
@@ -35,6 +33,8 @@ public class MenuAnimationScript : MonoBehaviour, UnityEngine.EventSystems.IEven
 		player = AppSettings.PlayerObject.GetComponent<Animator>();
 		if(IsRandomAnimationEnabled)
 		{
+			// OnEnable may have started it already; one loop only.
+			StopCoroutine ("RandomAnimations");
 			StartCoroutine ("RandomAnimations");
 		}
 
@@ -87,9 +87,8 @@ public class MenuAnimationScript : MonoBehaviour, UnityEngine.EventSystems.IEven
 		// Loops until the game starts or the level is restarted, firing one idle trigger every 2
 		// to 4 seconds.
 		while ((AppSettings.IsGameStarted == false) && (AppSettings.IsLevelRestarted == false)) {
-			// The int Range excludes its upper bound, so rnd is 0 to 4 and case 5 is never
-			// reached.
-			int rnd = Random.Range (0, 5);
+			// The int Range excludes its upper bound, so rnd is 0 to 5.
+			int rnd = Random.Range (0, 6);
 			switch (rnd) {
 			case 0:
 				player.SetTrigger ("PushRight");

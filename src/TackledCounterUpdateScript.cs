@@ -46,6 +46,7 @@ public class TackledCounterUpdateScript : MonoBehaviour {
         if (counter < 0 && !retryError.activeSelf && !retryClicked) {
             CancelInvoke();
             gameOverCamera.SetActive(true);
+            AppSettings.IsGameOver = true;
         }
 
         if (counter < 0) {

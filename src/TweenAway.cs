@@ -15,4 +15,8 @@ public class TweenAway : MonoBehaviour {
 	void TweenPanelAway() {
 		Invoke("DisableRestartScreen", 0.5f);
 	}
+
+	void DisableRestartScreen() {
+		gameObject.SetActive(false);
+	}
 }

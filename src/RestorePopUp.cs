@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class RestorePopUp : MonoBehaviour
+{
+	public void HidePopUp ()
+	{
+		gameObject.SetActive (false);
+	}
+}

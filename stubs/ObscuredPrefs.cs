@@ -1,0 +1,19 @@
+// Stand-in for the anti-cheat plug-in's ObscuredPrefs: the same calls over PlayerPrefs, values stored
+// as they are (no cipher).
+using UnityEngine;
+
+namespace CodeStage.AntiCheat.ObscuredTypes
+{
+	public static class ObscuredPrefs
+	{
+		public static int GetInt(string key, int defaultValue = 0) { return PlayerPrefs.GetInt(key, defaultValue); }
+
+		public static void SetInt(string key, int value) { PlayerPrefs.SetInt(key, value); }
+
+		public static bool GetBool(string key, bool defaultValue = false) { return PlayerPrefs.GetInt(key, defaultValue ? 1 : 0) == 1; }
+
+		public static void SetBool(string key, bool value) { PlayerPrefs.SetInt(key, value ? 1 : 0); }
+
+		public static void Save() { PlayerPrefs.Save(); }
+	}
+}
