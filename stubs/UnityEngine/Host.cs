@@ -34,7 +34,7 @@ namespace UnityEngine
 			{
 				object v = p.Value;
 				if (v is Array) v = ((Array)v).Clone();
-				else if (v is ICollection) v = Activator.CreateInstance(v.GetType());
+				else if (v is IEnumerable && !(v is string)) v = Activator.CreateInstance(v.GetType());
 				p.Key.SetValue(null, v);
 			}
 			if (old != null && Directory.Exists(old)) Directory.Delete(old, true);

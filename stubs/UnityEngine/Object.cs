@@ -233,12 +233,16 @@ namespace UnityEngine
 
 		const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
+		static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+
 		internal static MethodInfo Find(Type type, string name, int args)
 		{
-			for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-				foreach (MethodInfo m in t.GetMethods(All))
-					if (m.Name == name && m.GetParameters().Length == args) return m;
-			return null;
+			string key = type.FullName + "." + name + "/" + args;
+			MethodInfo found;
+			if (methods.TryGetValue(key, out found)) return found;
+			for (Type t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)
+				found = t.GetMethods(All).FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args);
+			return methods[key] = found;
 		}
 
 		internal static bool Call(object target, string name, object arg = null, bool withArg = false)
