@@ -247,7 +247,7 @@ public static class GameScene
 		manager.shopPanel = skin;
 		manager.newSkinsMenuButton = newSkinButton.GetComponent<NewSkinMenuButton>();
 
-		UnibillRugby purchases = skin.AddComponent<UnibillRugby>();
+		UnibillRugby purchases = Make("Purchases", skin).AddComponent<UnibillRugby>();
 		purchases.menuManager = manager;
 		purchases.restoreErrorText = MakeText("RestoreErrorText", restorePopUp);
 		purchases.restoreButtonText = MakeText("RestoreButtonText", restorePopUp);

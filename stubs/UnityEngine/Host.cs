@@ -72,6 +72,12 @@ namespace UnityEngine
 
 		public static IList<string> Log { get { return Debug.log; } }
 
+		/// <summary>The Resources paths the scripts asked for, in order.</summary>
+		public static IList<string> ResourcesAsked { get { return Resources.asked; } }
+
+		/// <summary>The game's Resources folder on disk.</summary>
+		public static string ResourcesFolder { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
+
 		public static IList<string> Fired(Animator a) { return a.fired; }
 
 		/// <summary>The animator's table: pairs of trigger and the state it leads to.</summary>

@@ -228,7 +228,7 @@ namespace UnityEngine
 		internal static List<Invocation> invokes = new List<Invocation>();
 		internal static List<Coroutine> routines = new List<Coroutine>();
 		internal static Dictionary<int, Action> builders = new Dictionary<int, Action>();
-		internal static bool loading, inFrame;
+		internal static bool loading;
 		internal static int pendingLevel = -1;
 
 		const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
@@ -449,7 +449,6 @@ namespace UnityEngine
 
 		internal static void Frame(float dt)
 		{
-			inFrame = true;
 			Time.frameCount++;
 			Time.deltaTime = dt * Time.timeScale;
 			Time.time += Time.deltaTime;
@@ -473,7 +472,6 @@ namespace UnityEngine
 			Resume(false);
 			Each("LateUpdate");
 			Resume(true);
-			inFrame = false;
 			Input.keysDown.Clear();
 			if (pendingLevel >= 0)
 			{

@@ -61,11 +61,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>At the end of the frame the scene is replaced by the host's builder for that level.</summary>
-		public static void LoadLevel(int index)
-		{
-			if (Engine.inFrame) Engine.pendingLevel = index;
-			else Engine.Load(index);
-		}
+		public static void LoadLevel(int index) { Engine.pendingLevel = index; }
 
 		/// <summary>No browser here: the address goes to the log.</summary>
 		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
@@ -131,9 +127,12 @@ namespace UnityEngine
 
 	public static class Resources
 	{
+		internal static List<string> asked = new List<string>();
+
 		/// <summary>Matches the path without the file's last extension, as Unity does.</summary>
 		public static Object Load(string path, Type systemTypeInstance = null)
 		{
+			asked.Add(path);
 			string dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path) ?? "");
 			if (!Directory.Exists(dir)) return null;
 			string file = Directory.GetFiles(dir).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == Path.GetFileName(path));
