@@ -31,9 +31,9 @@ public class MenuRunTests : Play
 	public void IdleTriggersFireEveryTwoToFourSecondsAllSixUntilTheRun()
 	{
 		Menu(0.1f);
-		Host.Run(80);
+		Host.Run(200);
 		string[] fired = Fired(Player).ToArray();
-		Assert.InRange(fired.Length, 20, 41);
+		Assert.InRange(fired.Length, 50, 101);
 		foreach (string t in new[] { "PushRight", "PushLeft", "SpinRight", "SpinLeft", "HitRight", "HitLeft" })
 			Assert.Contains(t, fired);
 		AppSettings.IsGameStarted = true;
