@@ -94,8 +94,8 @@ namespace UnityEngine
 		public static IList<string> DrawGizmos()
 		{
 			Gizmos.drawn.Clear();
-			foreach (MonoBehaviour mb in Engine.objects.ToList().SelectMany(g => g.components.OfType<MonoBehaviour>()))
-				Engine.Call(mb, "OnDrawGizmos");
+			foreach (MonoBehaviour mb in Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList())
+				if (mb.enabled) Engine.Call(mb, "OnDrawGizmos");
 			return Gizmos.drawn;
 		}
 
