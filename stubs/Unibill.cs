@@ -60,7 +60,13 @@ namespace Unibill
 			if (onBillerReady != null) onBillerReady(Online && !restricted ? UnibillState.SUCCESS : UnibillState.CRITICAL_ERROR);
 		}
 
+		/// <summary>The store answers at the end of the frame.</summary>
 		public static void initiatePurchase(string productId, string developerPayload)
+		{
+			Engine.later.Add(() => Purchase(productId));
+		}
+
+		static void Purchase(string productId)
 		{
 			PurchasableItem item = AllPurchasableItems.First(i => i.Id == productId);
 			if (approveNext && Online)
@@ -73,8 +79,10 @@ namespace Unibill
 				onPurchaseFailed(new PurchaseFailedEvent { PurchasedItem = item, Reason = PurchaseFailureReason.PaymentDeclined });
 		}
 
-		/// <summary>Reports again what was bought, then whether the restore went through.</summary>
-		public static void restoreTransactions()
+		/// <summary>At the end of the frame, reports again what was bought, then whether the restore went through.</summary>
+		public static void restoreTransactions() { Engine.later.Add(Restore); }
+
+		static void Restore()
 		{
 			if (Online)
 				foreach (PurchasableItem item in AllPurchasableItems.Where(i => bought.ContainsKey(i.Id)))

@@ -149,14 +149,20 @@ public class ShopTests : Play
 		Assert.True(UnibillRugby.isInit);
 		Host.ApproveNextPurchase();
 		Purchases.PurchaseRemoveAds();
+		Host.Step();
 		Assert.True(ObscuredPrefs.GetBool("no_ads"));
 		Host.ApproveNextPurchase();
 		Purchases.PurchaseUnlockAll();
+		Assert.True(Find("LoadingIAPCanvas").activeSelf);
+		Host.Step();
 		Assert.False(Find("LoadingIAPCanvas").activeSelf);
 		Assert.True(Enumerable.Range(0, 20).All(i => ObscuredPrefs.GetBool(i.ToString()) && SkinsUnlockChecker.isNew[i] == (i > 0)));
 		Assert.Equal(19, ObscuredPrefs.GetInt("newSkin"));
 		Find("RestorePopUp").SetActive(true);
 		Purchases.RestorePurchases();
+		Assert.Equal("RESTORING...", Purchases.restoreErrorText.text);
+		Assert.Equal("WAIT", Purchases.restoreButtonText.text);
+		Host.Step();
 		Assert.Equal("RESTORE\nSUCCESSFUL", Purchases.restoreErrorText.text);
 		Purchases.RestorePurchases();
 		Assert.False(Find("RestorePopUp").activeSelf);
@@ -168,11 +174,14 @@ public class ShopTests : Play
 		OpenShop(0);
 		Purchases.PurchaseRemoveAds();
 		Purchases.PurchaseUnlockAll();
+		Assert.True(Find("LoadingIAPCanvas").activeSelf);
+		Host.Step();
 		Assert.True(Logged("Purchase failed: com."));
 		Assert.False(Find("LoadingIAPCanvas").activeSelf);
 		Assert.False(ObscuredPrefs.GetBool("no_ads") || ObscuredPrefs.GetBool("unlock_all") || ObscuredPrefs.GetBool("1"));
 		Host.SetReachability(NetworkReachability.NotReachable);
 		Purchases.RestorePurchases();
+		Host.Step();
 		Assert.Equal("RESTORE FAILED", Purchases.restoreErrorText.text);
 		Assert.Equal("RETRY", Purchases.restoreButtonText.text);
 	}

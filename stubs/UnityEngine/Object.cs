@@ -227,6 +227,7 @@ namespace UnityEngine
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<Invocation> invokes = new List<Invocation>();
 		internal static List<Coroutine> routines = new List<Coroutine>();
+		internal static List<Action> later = new List<Action>();
 		internal static Dictionary<int, Action> builders = new Dictionary<int, Action>();
 		internal static bool loading;
 		internal static int pendingLevel = -1;
@@ -472,6 +473,9 @@ namespace UnityEngine
 			Resume(false);
 			Each("LateUpdate");
 			Resume(true);
+			List<Action> due = later.ToList();
+			later.Clear();
+			due.ForEach(a => a());
 			Input.keysDown.Clear();
 			if (pendingLevel >= 0)
 			{
