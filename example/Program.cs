@@ -1,15 +1,39 @@
 // The start: loads level 0 and plays a short session as a player would, printing the log and the state.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
 public static class Program
 {
+	static GameObject[] Opponents()
+	{
+		return Host.Objects.Where(o => o.GetComponent<OpponentControllScript>() != null && o.activeInHierarchy).ToArray();
+	}
+
+	static HashSet<GameObject> touching = new HashSet<GameObject>();
+
+	/// <summary>The physics' part: an opponent's trigger that reaches the player's collider is told so, once.</summary>
+	static void RunWithContacts(float seconds)
+	{
+		Collider2D hit = AppSettings.PlayerObject.transform.GetChild(2).GetComponent<Collider2D>();
+		for (int i = 0; i < seconds * 60; i++)
+		{
+			Host.Step();
+			foreach (GameObject o in Opponents())
+				if (Vector3.Distance(o.transform.position, hit.transform.position) < 1.2f && touching.Add(o))
+				{
+					Console.WriteLine("== contact: " + o.name);
+					o.transform.GetChild(1).gameObject.SendMessage("OnTriggerEnter2D", hit);
+				}
+		}
+	}
+
 	static void State(string when)
 	{
 		GameObject player = AppSettings.PlayerObject;
-		GameObject[] opponents = Host.Objects.Where(o => o.GetComponent<OpponentControllScript>() != null && o.activeInHierarchy).ToArray();
+		GameObject[] opponents = Opponents();
 		string nearest = opponents.Length == 0 ? "" : " (nearest at " + opponents.Min(o => Vector3.Distance(o.transform.position, player.transform.position)).ToString("F1") + ")";
 		Console.WriteLine("== " + when + ": player at " + player.transform.position + ", opponents active " + opponents.Length + nearest
 			+ ", counter \"" + GameScene.Get<SpriteFont>("UICameraCounter").text + "\", pause bar " + GameScene.Get<Image>("PauseBar").fillAmount.ToString("F2"));
@@ -37,7 +61,7 @@ public static class Program
 		for (int s = 1; s <= 3; s++)
 		{
 			Host.TouchWorld(target);
-			Host.Run(1f);
+			RunWithContacts(1f);
 			State("steering " + s + " s");
 		}
 		Host.Release();

@@ -128,8 +128,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
 
-		public Component GetComponent(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
-
 		public void SendMessage(string methodName) { SendMessage(methodName, null); }
 
 		public void SendMessage(string methodName, object value)
@@ -188,8 +186,6 @@ namespace UnityEngine
 
 		public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.target == (object)this); }
 
-		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.target == (object)this && i.method == methodName); }
-
 		public Coroutine StartCoroutine(string methodName)
 		{
 			MethodInfo m = Engine.Find(GetType(), methodName, 0);
@@ -201,7 +197,6 @@ namespace UnityEngine
 
 		public void StopCoroutine(string methodName) { Engine.routines.RemoveAll(r => r.owner == this && r.name == methodName); }
 
-		public void StopAllCoroutines() { Engine.routines.RemoveAll(r => r.owner == this); }
 	}
 
 	public sealed class Coroutine
@@ -453,7 +448,6 @@ namespace UnityEngine
 			Time.frameCount++;
 			Time.deltaTime = dt * Time.timeScale;
 			Time.time += Time.deltaTime;
-			Time.unscaledTime += dt;
 			foreach (MonoBehaviour mb in Live())
 				if (mb.awoken && !mb.started && mb.isEnabled && !mb.destroyed && mb.gameObject.activeInHierarchy)
 				{

@@ -11,12 +11,12 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		public static float deltaTime, time, unscaledTime;
+		public static float deltaTime, time;
 		public static float timeScale = 1f;
 		public static int frameCount;
 	}
 
-	public enum KeyCode { None, Space, Escape }
+	public enum KeyCode { None, Space }
 
 	public struct Touch
 	{
@@ -114,8 +114,6 @@ namespace UnityEngine
 		}
 
 		public static void SetInt(string key, int value) { Values[key] = value; }
-
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 
 		public static void Save() { File.WriteAllLines(FilePath, Values.Select(p => p.Key + "\t" + p.Value)); }
 	}
