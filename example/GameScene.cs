@@ -22,6 +22,11 @@ public static class GameScene
 
 	public static T Get<T>(string name) { return Find(name).GetComponent<T>(); }
 
+	public static GameObject[] ActiveOpponents()
+	{
+		return Host.Objects.Where(o => o.GetComponent<OpponentControllScript>() != null && o.activeInHierarchy).ToArray();
+	}
+
 	static GameObject Make(string name, GameObject parent = null, bool active = true, bool ui = false)
 	{
 		GameObject go = ui ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
@@ -109,7 +114,7 @@ public static class GameScene
 			Make("HoldToPlayRestarted").AddComponent<HoldToPlayRestarted>();
 		}
 
-		GameObject cam = At(Make("Main Camera"), 0, 0);
+		GameObject cam = Make("Main Camera");
 		cam.transform.position = new Vector3(0, 0, -10);
 		cam.tag = "MainCamera";
 		cam.AddComponent<Camera>().orthographicSize = 10;

@@ -7,11 +7,6 @@ using UnityEngine.UI;
 
 public static class Program
 {
-	static GameObject[] Opponents()
-	{
-		return Host.Objects.Where(o => o.GetComponent<OpponentControllScript>() != null && o.activeInHierarchy).ToArray();
-	}
-
 	static HashSet<GameObject> touching = new HashSet<GameObject>();
 
 	/// <summary>The physics' part: an opponent's trigger that reaches the player's collider is told so, once.</summary>
@@ -21,7 +16,7 @@ public static class Program
 		for (int i = 0; i < seconds * 60; i++)
 		{
 			Host.Step();
-			foreach (GameObject o in Opponents())
+			foreach (GameObject o in GameScene.ActiveOpponents())
 				if (Vector3.Distance(o.transform.position, hit.transform.position) < 1.2f && touching.Add(o))
 				{
 					Console.WriteLine("== contact: " + o.name);
@@ -33,7 +28,7 @@ public static class Program
 	static void State(string when)
 	{
 		GameObject player = AppSettings.PlayerObject;
-		GameObject[] opponents = Opponents();
+		GameObject[] opponents = GameScene.ActiveOpponents();
 		string nearest = opponents.Length == 0 ? "" : " (nearest at " + opponents.Min(o => Vector3.Distance(o.transform.position, player.transform.position)).ToString("F1") + ")";
 		Console.WriteLine("== " + when + ": player at " + player.transform.position + ", opponents active " + opponents.Length + nearest
 			+ ", counter \"" + GameScene.Get<SpriteFont>("UICameraCounter").text + "\", pause bar " + GameScene.Get<Image>("PauseBar").fillAmount.ToString("F2"));

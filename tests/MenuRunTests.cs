@@ -130,9 +130,9 @@ public class MenuRunTests : Play
 		AppSettings.Level = 2;
 		Host.LoadLevel(0);
 		Host.Run(0.45f);
-		Assert.Empty(ActiveOpponents());
-		while (ActiveOpponents().Length == 0) Host.Step();
-		GameObject[] wave = ActiveOpponents();
+		Assert.Empty(GameScene.ActiveOpponents());
+		while (GameScene.ActiveOpponents().Length == 0) Host.Step();
+		GameObject[] wave = GameScene.ActiveOpponents();
 		Setup s = LevelList.List[2].Enemies[0];
 		Assert.Equal(s.es + s.eb, wave.Length);
 		Assert.Equal(s.eb, wave.Count(o => o.name.StartsWith("Big")));
@@ -146,7 +146,7 @@ public class MenuRunTests : Play
 		}
 		OpponentSpawnScript.GetInstance().Spawn();
 		Host.Run(0.55f);
-		Assert.Equal(wave.Length + LevelList.List[3].Enemies.Sum(e => e.es + e.eb), ActiveOpponents().Length);
+		Assert.Equal(wave.Length + LevelList.List[3].Enemies.Sum(e => e.es + e.eb), GameScene.ActiveOpponents().Length);
 	}
 
 	static GameObject Opponent(bool big, float x, float y)

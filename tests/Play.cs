@@ -39,9 +39,4 @@ public abstract class Play
 		Host.Step();
 		Host.Release();
 	}
-
-	protected static GameObject[] ActiveOpponents()
-	{
-		return Host.Objects.Where(o => o.GetComponent<OpponentControllScript>() != null && o.activeInHierarchy).ToArray();
-	}
 }

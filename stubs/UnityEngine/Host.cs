@@ -20,7 +20,7 @@ namespace UnityEngine
 		/// </summary>
 		public static void Reset(params Assembly[] game)
 		{
-			foreach (GameObject go in Engine.objects.Where(g => g.transform.parent == null).ToList()) Engine.DestroyTree(go);
+			Engine.Unload();
 			string old = Application.dataPath;
 			if (snapshot == null)
 			{

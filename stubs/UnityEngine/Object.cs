@@ -74,8 +74,6 @@ namespace UnityEngine
 		public Transform transform { get; private set; }
 		public GameObject gameObject { get { return this; } }
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name, params Type[] types)
 		{
 			this.name = name;
@@ -292,8 +290,7 @@ namespace UnityEngine
 
 		internal static void Activated(GameObject root)
 		{
-			foreach (MonoBehaviour mb in Behaviours(root))
-				if (mb.gameObject.activeInHierarchy) Wake(mb);
+			foreach (MonoBehaviour mb in Behaviours(root)) Wake(mb);
 		}
 
 		internal static void Deactivated(List<MonoBehaviour> was)
@@ -361,10 +358,7 @@ namespace UnityEngine
 			Component comp = original as Component;
 			GameObject src = comp != null ? comp.gameObject : (GameObject)original;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
-			bool wasLoading = loading;
-			loading = true;
 			GameObject copy = CloneTree(src, null, map);
-			loading = wasLoading;
 			copy.name = src.name + "(Clone)";
 			foreach (KeyValuePair<Object, Object> p in map)
 				if (p.Key is Component) CopyFields((Component)p.Key, (Component)p.Value, map);
@@ -414,12 +408,18 @@ namespace UnityEngine
 			return value;
 		}
 
-		internal static void Load(int level)
+		/// <summary>Destroys the whole scene.</summary>
+		internal static void Unload()
 		{
 			foreach (GameObject go in objects.Where(g => g.transform.parent == null).ToList()) DestroyTree(go);
 			objects.Clear();
 			invokes.Clear();
 			routines.Clear();
+		}
+
+		internal static void Load(int level)
+		{
+			Unload();
 			Application.loadedLevel = level;
 			loading = true;
 			try { builders[level](); }
@@ -437,10 +437,12 @@ namespace UnityEngine
 			return objects.ToList().SelectMany(g => g.components.OfType<MonoBehaviour>().ToList());
 		}
 
+		static bool Running(MonoBehaviour mb) { return mb.isEnabled && !mb.destroyed && mb.gameObject.activeInHierarchy; }
+
 		static void Each(string method)
 		{
 			foreach (MonoBehaviour mb in Live())
-				if (mb.started && mb.isEnabled && !mb.destroyed && mb.gameObject.activeInHierarchy) Call(mb, method);
+				if (mb.started && Running(mb)) Call(mb, method);
 		}
 
 		internal static void Frame(float dt)
@@ -449,7 +451,7 @@ namespace UnityEngine
 			Time.deltaTime = dt * Time.timeScale;
 			Time.time += Time.deltaTime;
 			foreach (MonoBehaviour mb in Live())
-				if (mb.awoken && !mb.started && mb.isEnabled && !mb.destroyed && mb.gameObject.activeInHierarchy)
+				if (mb.awoken && !mb.started && Running(mb))
 				{
 					mb.started = true;
 					Call(mb, "Start");
