@@ -95,9 +95,10 @@ public static class GameScene
 		oc.background = pitch;
 		o.AddComponent<SpriteRenderer>();
 		o.AddComponent<IsOpponentBig>().isBig = big;
+		o.AddComponent<CircleCollider2D>().radius = 0.5f;
 		GameObject shadow = Make("Shadow", o);
 		GameObject trigger = Make("Trigger", o);
-		trigger.AddComponent<CircleCollider2D>();
+		trigger.AddComponent<CircleCollider2D>().radius = 1.5f;
 		OpponentJumpScript j = trigger.AddComponent<OpponentJumpScript>();
 		j.shadow = shadow;
 		j.opponentAnimator = a;
@@ -140,7 +141,7 @@ public static class GameScene
 		PlayerSpawnerScript spawner = At(Make("PlayerSpawner"), 0, -4).AddComponent<PlayerSpawnerScript>();
 		spawner.pooledTypes = players;
 
-		GameObject pitch = At(Make("Pitch"), -7, 8);
+		GameObject pitch = At(Make("Pitch"), -7, 12);
 		BackgroundSizeScript grid = pitch.AddComponent<BackgroundSizeScript>();
 		GameObject[] small = new GameObject[8], big = new GameObject[8];
 		for (int i = 0; i < 8; i++)
@@ -154,10 +155,10 @@ public static class GameScene
 		spawn.sizeScript = grid;
 		spawn.Enemies = small;
 
-		At(Make("Fight"), 0, -4);
-		GameObject zone = At(Make("TouchdownZone"), 0, 80);
+		GameObject fight = At(Make("Fight"), 0, -4);
+		GameObject zone = At(Make("TouchdownZone"), 0, 9);
 		zone.AddComponent<TouchdownDistanceCrowdActionScript>();
-		zone.AddComponent<BoxCollider2D>().size = new Vector2(14, 4);
+		zone.AddComponent<BoxCollider2D>().size = new Vector2(14, 2);
 		zone.AddComponent<GizmosColliders2DScript>();
 		Make("IgnoreCollision").AddComponent<IgnoreCollisionScript>();
 
@@ -273,6 +274,14 @@ public static class GameScene
 		retry.retryError = retryError;
 		retry.adsController = Make("Ads", tackled).AddComponent<AdsController>();
 		retry.tackledCounter = tackledCounter;
+		foreach (GameObject p in players)
+		{
+			PlayerHitScript hit = p.transform.GetChild(2).gameObject.AddComponent<PlayerHitScript>();
+			hit.touchdownZone = zone;
+			hit.fightAnimation = fight;
+			hit.tackledCanvas = tackled;
+			hit.playerSpawner = spawner.transform;
+		}
 
 		// The game-over screen.
 		TweenGameOver tweens = gameOver.AddComponent<TweenGameOver>();

@@ -1,30 +1,12 @@
-// The start: loads level 0 and plays a short session as a player would, printing the log and the state.
+// The start: loads level 0 and plays the game's loop as a player would, printing the log and the state.
 using System;
-using System.Collections.Generic;
 using System.Linq;
+using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using UnityEngine.UI;
 
 public static class Program
 {
-	static HashSet<GameObject> touching = new HashSet<GameObject>();
-
-	/// <summary>The physics' part: an opponent's trigger that reaches the player's collider is told so, once.</summary>
-	static void RunWithContacts(float seconds)
-	{
-		Collider2D hit = AppSettings.PlayerObject.transform.GetChild(2).GetComponent<Collider2D>();
-		for (int i = 0; i < seconds * 60; i++)
-		{
-			Host.Step();
-			foreach (GameObject o in GameScene.ActiveOpponents())
-				if (Vector3.Distance(o.transform.position, hit.transform.position) < 1.2f && touching.Add(o))
-				{
-					Console.WriteLine("== contact: " + o.name);
-					o.transform.GetChild(1).gameObject.SendMessage("OnTriggerEnter2D", hit);
-				}
-		}
-	}
-
 	static void State(string when)
 	{
 		GameObject player = AppSettings.PlayerObject;
@@ -51,23 +33,36 @@ public static class Program
 			+ ", player " + string.Join(" ", Host.Fired(AppSettings.PlayerObject.GetComponent<Animator>()).Skip(Host.Fired(AppSettings.PlayerObject.GetComponent<Animator>()).Count - 1))
 			+ ", control " + ScriptManager.playerController.enabled);
 
-		Vector2 target = new Vector2(3, 4);
-		Console.WriteLine("== steering toward " + target);
-		for (int s = 1; s <= 3; s++)
+		Console.WriteLine("== running up the pitch to the try zone");
+		for (int i = 0; i < 120 && AppSettings.Level == 0; i++)
 		{
-			Host.TouchWorld(target);
-			RunWithContacts(1f);
-			State("steering " + s + " s");
+			Host.TouchWorld(AppSettings.PlayerObject.transform.position + new Vector3(0, 4, 0));
+			Host.Step();
 		}
 		Host.Release();
-
-		PauseTimerScript.GetInstance().StartPause();
+		State("try scored");
 		Host.Run(0.6f);
-		State("pausing");
-		Host.Run(1f);
-		State("pause over (paused " + PauseTimerScript.GetInstance().IsPaused + ")");
-		Host.Run(5.5f);
-		State("bar refilled");
+		State("next try, second wave");
+
+		Console.WriteLine("== steering toward (0, 5) and holding");
+		Host.TouchWorld(new Vector2(0, 5));
+		for (int i = 0; i < 900 && AppSettings.PlayerObject.activeSelf; i++) Host.Step();
+		Host.Release();
+		Console.WriteLine("== tackled: player active " + AppSettings.PlayerObject.activeSelf + ", fight at " + GameScene.Find("Fight").transform.position
+			+ ", tackled screen " + GameScene.Find("TackledCanvas").activeSelf + ", retry free " + GameScene.Find("RetryFree").activeSelf);
+		for (int s = 0; s < 11; s++)
+		{
+			Host.Run(1f);
+			Console.Write(GameScene.Get<Text>("TackledCounter").text + " ");
+		}
+		Console.WriteLine();
+		Console.WriteLine("== game over " + AppSettings.IsGameOver + ", game-over screen " + GameScene.Find("GameOverCanvas").activeSelf
+			+ ", games to rate " + ObscuredPrefs.GetInt("gamesToRate") + ", total " + ObscuredPrefs.GetInt("total") + ", best " + ObscuredPrefs.GetInt("best"));
+
+		Console.WriteLine("== play again");
+		MenuManagerScript.instance.ShowMainMenu();
+		Host.Run(0.5f);
+		Console.WriteLine("== level " + Application.loadedLevel + ", main menu " + MenuManagerScript.IsMainMenu + ", game over " + AppSettings.IsGameOver + ", tries " + AppSettings.Level);
 		return 0;
 	}
 }

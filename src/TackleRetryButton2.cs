@@ -43,4 +43,10 @@ public class TackleRetryButton2 : MonoBehaviour {
         tackledCounter.retryClicked = true;
         retryError.SetActive (false);
 	}
+
+	public void RetryFreeButton() {
+        ObscuredPrefs.SetInt ("retries_this_session", ObscuredPrefs.GetInt ("retries_this_session") + 1);
+        tackledCounter.retryClicked = true;
+        Application.LoadLevel (1);
+	}
 }

@@ -1,3 +1,4 @@
+using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -47,6 +48,12 @@ public class TackledCounterUpdateScript : MonoBehaviour {
             CancelInvoke();
             gameOverCamera.SetActive(true);
             AppSettings.IsGameOver = true;
+            ObscuredPrefs.SetInt("gamesToRate", ObscuredPrefs.GetInt("gamesToRate") + 1);
+            ObscuredPrefs.SetInt("total", ObscuredPrefs.GetInt("total") + (int)AppSettings.Level);
+            if (AppSettings.Level > ObscuredPrefs.GetInt("best")) {
+                ObscuredPrefs.SetInt("best", (int)AppSettings.Level);
+            }
+            MenuManagerScript.instance.gameOverCanvas.SetActive(true);
         }
 
         if (counter < 0) {

@@ -16,6 +16,22 @@ public class GameOverTests : Play
 		return Get<ShareFaceTweetRate>("GameOverCanvas");
 	}
 
+	[Fact]
+	public void ACountedDownTackleShowsTheGameOverScreenAndCountsTheGame()
+	{
+		ObscuredPrefs.SetInt("gamesToRate", 4);
+		ObscuredPrefs.SetInt("total", 5);
+		StartRun();
+		ScoreTry();
+		Tackle();
+		Host.Run(11f);
+		Assert.True(AppSettings.IsGameOver && Find("GameOverCamera").activeSelf && Find("GameOverCanvas").activeSelf);
+		Assert.True(Find("RatePopUp").activeSelf);
+		Assert.Equal(5, ObscuredPrefs.GetInt("gamesToRate"));
+		Assert.Equal(6, ObscuredPrefs.GetInt("total"));
+		Assert.Equal(1, ObscuredPrefs.GetInt("best"));
+	}
+
 	static Vector2 At(string name) { return ((RectTransform)Find(name).transform).anchoredPosition; }
 
 	[Fact]

@@ -143,7 +143,7 @@ public class HelperTests : Play
 		Menu(0.1f);
 		IList<string> drawn = Host.DrawGizmos();
 		Assert.Contains("cube (0.0, 0.0, -10.0) (12.5, 20.0, 0.0) RGBA(0.000, 1.000, 1.000, 1.000)", drawn);
-		Assert.Contains("cube (0.0, 80.0, 0.0) (14.0, 4.0, 0.0) RGBA(0.000, 0.000, 1.000, 1.000)", drawn);
+		Assert.Contains("cube (0.0, 9.0, 0.0) (14.0, 2.0, 0.0) RGBA(0.000, 0.000, 1.000, 1.000)", drawn);
 		Assert.Contains("sphere (0.0, -4.0, 0.0) 0.6 RGBA(1.000, 0.000, 0.000, 1.000)", drawn);
 		Assert.Contains("sphere (0.0, -7.0, 10.0) 2 RGBA(0.000, 1.000, 1.000, 1.000)", drawn);
 	}

@@ -47,7 +47,7 @@ public class MenuRunTests : Play
 		StartRun();
 		Assert.True(AppSettings.IsGameStarted);
 		Assert.Equal(1, Host.Plays(Get<AudioSource>("Crowd")));
-		Assert.Equal(1, Host.Plays(Get<AudioSource>("CrowdAction")));
+		Assert.Equal(2, Host.Plays(Get<AudioSource>("CrowdAction")));
 		Assert.Equal(new[] { "RunGame" }, Fired(Find("Main Camera")));
 		Assert.Equal(new[] { "HideMainMenu" }, Fired(Find("MainMenuCanvas")));
 		Assert.Equal("StartRun", Fired(Player).Last());
@@ -142,11 +142,24 @@ public class MenuRunTests : Play
 		{
 			Assert.Equal(lane, o.name.TrimEnd("(Clone)".ToCharArray()).Last());
 			Assert.InRange((o.transform.position.x + 7) / 2, s.w1, s.w2 - 1);
-			Assert.InRange((o.transform.position.y - 8) / 2, s.h1, s.h2 - 1);
+			Assert.InRange((o.transform.position.y - 12) / 2, s.h1, s.h2 - 1);
 		}
 		OpponentSpawnScript.GetInstance().Spawn();
 		Host.Run(0.55f);
 		Assert.Equal(wave.Length + LevelList.List[3].Enemies.Sum(e => e.es + e.eb), GameScene.ActiveOpponents().Length);
+	}
+
+	[Fact]
+	public void ATryScoredInPlayCountsAndBringsTheNextWave()
+	{
+		StartRun();
+		ScoreTry();
+		int before = GameScene.ActiveOpponents().Length;
+		Host.Run(0.55f);
+		Assert.Equal("1", Get<SpriteFont>("UICameraCounter").text);
+		Assert.Equal(before + 3, GameScene.ActiveOpponents().Length);
+		Assert.False(AppSettings.IsTouchdown);
+		Assert.Equal(Find("PlayerSpawner").transform.position, Player.transform.position);
 	}
 
 	static GameObject Opponent(bool big, float x, float y)
@@ -243,7 +256,9 @@ public class MenuRunTests : Play
 	[Fact]
 	public void TheTryCounterShowsLevelMovesItsBarAndGoesAtGameOver()
 	{
-		Menu(0.1f);
+		Host.LoadLevel(0);
+		Find("Main Camera").transform.position = new Vector3(0, 25, -10);
+		Host.Run(0.1f);
 		SpriteFont counter = Get<SpriteFont>("UICameraCounter");
 		RectTransform bar = (RectTransform)Find("PauseBar").transform;
 		AppSettings.Level = 3;
@@ -260,10 +275,8 @@ public class MenuRunTests : Play
 		Host.Step();
 		Assert.Equal(new Vector2(-135, -80), bar.anchoredPosition);
 
-		Find("Main Camera").transform.position = new Vector3(0, 64, -10);
-		Host.Run(0.1f);
 		Assert.Equal(0, Host.Plays(Get<AudioSource>("CrowdAction")));
-		Find("Main Camera").transform.position = new Vector3(0, 66, -10);
+		Find("Main Camera").transform.position = new Vector3(0, 23, -10);
 		Host.Run(0.5f);
 		Assert.Equal(1, Host.Plays(Get<AudioSource>("CrowdAction")));
 

@@ -15,7 +15,19 @@ public class TackledRetryTests : Play
 	}
 
 	[Fact]
-	public void TheCountdownBeepsHigherEachSecondThenEndsTheGame()
+	public void AnOpponentWalkingIntoThePlayerTacklesHim()
+	{
+		StartRun();
+		Tackle();
+		Assert.False(Player.activeSelf);
+		Assert.Equal(Player.transform.position, Find("Fight").transform.position);
+		Assert.True(Find("TackledCanvas").activeSelf);
+		Host.Run(1.05f);
+		Assert.Equal("9", Get<Text>("TackledCounter").text);
+	}
+
+	[Fact]
+	public void TheCountdownBeepsHigherEachSecond()
 	{
 		Tackled(0);
 		AudioSource beep = Get<AudioSource>("Countdown");
@@ -38,10 +50,6 @@ public class TackledRetryTests : Play
 		Host.Run(1f);
 		Assert.Equal(2, Host.Plays(beep));
 		Assert.False(AppSettings.IsGameOver);
-		Host.Run(9f);
-		Assert.Equal("0", Get<Text>("TackledCounter").text);
-		Assert.True(Find("GameOverCamera").activeSelf);
-		Assert.True(AppSettings.IsGameOver);
 	}
 
 	[Fact]
@@ -84,6 +92,20 @@ public class TackledRetryTests : Play
 		Host.Step();
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.True(AppSettings.IsLevelRestarted);
+	}
+
+	[Fact]
+	public void TheFreeRetryLoadsTheRestartedLevel()
+	{
+		StartRun();
+		Tackle();
+		Assert.False(Find("RetryAd").activeSelf);
+		Get<TackleRetryButton2>("RetryButtons").RetryFreeButton();
+		Assert.Equal(1, ObscuredPrefs.GetInt("retries_this_session"));
+		Assert.True(Get<TackledCounterUpdateScript>("TackledCounter").retryClicked);
+		Host.Run(2 / 60f);
+		Assert.Equal(1, Application.loadedLevel);
+		Assert.Equal(62.9f, Camera.main.transform.position.y, 3);
 	}
 
 	[Fact]
@@ -146,11 +168,6 @@ public class TackledRetryTests : Play
 		Assert.False(Player.transform.GetChild(2).GetComponent<CircleCollider2D>().enabled);
 		Host.Run(0.5f);
 		Assert.True(Player.transform.GetChild(2).GetComponent<CircleCollider2D>().enabled);
-
-		GameScene.Reset();
-		Host.LoadLevel(1);
-		Host.Step();
-		Assert.Equal(62.9f, Camera.main.transform.position.y, 3);
 	}
 
 	[Fact]

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's built-in components and assets: Camera, Animator, renderers,
 // textures and sprites, audio, 2D colliders and the layer matrix, gizmos, meshes. They hold data;
-// nothing is drawn, played or simulated.
+// nothing is drawn or played, and the only physics is the 2D colliders' trigger contacts.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -202,6 +202,42 @@ namespace UnityEngine
 		public static bool GetIgnoreLayerCollision(int layer1, int layer2)
 		{
 			return ignored.Contains(Math.Min(layer1, layer2) * 32 + Math.Max(layer1, layer2));
+		}
+
+		static HashSet<Tuple<Collider2D, Collider2D>> touching = new HashSet<Tuple<Collider2D, Collider2D>>();
+
+		/// <summary>
+		/// The physics step: enabled colliders on active objects that begin to overlap are both sent
+		/// OnTriggerEnter2D with the other, once per meeting; ignored layer pairs are skipped.
+		/// </summary>
+		internal static void Step()
+		{
+			List<Collider2D> all = Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
+			HashSet<Tuple<Collider2D, Collider2D>> now = new HashSet<Tuple<Collider2D, Collider2D>>();
+			for (int i = 0; i < all.Count; i++)
+				for (int j = i + 1; j < all.Count; j++)
+				{
+					Collider2D a = all[i], b = all[j];
+					if (a.gameObject == b.gameObject || GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer) || !Overlap(a, b)) continue;
+					now.Add(Tuple.Create(a, b));
+					if (touching.Contains(Tuple.Create(a, b)) || touching.Contains(Tuple.Create(b, a))) continue;
+					Engine.Send(a.gameObject, "OnTriggerEnter2D", b);
+					Engine.Send(b.gameObject, "OnTriggerEnter2D", a);
+				}
+			touching = now;
+		}
+
+		/// <summary>Circles and axis-aligned boxes at their objects' positions.</summary>
+		static bool Overlap(Collider2D a, Collider2D b)
+		{
+			if (a is BoxCollider2D) { Collider2D t = a; a = b; b = t; }
+			Vector2 p = a.transform.position, q = b.transform.position;
+			BoxCollider2D box = b as BoxCollider2D, other = a as BoxCollider2D;
+			if (box == null) return Vector2.Distance(p, q) < ((CircleCollider2D)a).radius + ((CircleCollider2D)b).radius;
+			Vector2 h = box.size * 0.5f;
+			if (other != null) return Math.Abs(p.x - q.x) < h.x + other.size.x / 2 && Math.Abs(p.y - q.y) < h.y + other.size.y / 2;
+			Vector2 near = new Vector2(Mathf.Clamp(p.x, q.x - h.x, q.x + h.x), Mathf.Clamp(p.y, q.y - h.y, q.y + h.y));
+			return Vector2.Distance(p, near) < ((CircleCollider2D)a).radius;
 		}
 	}
 

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's object model (UnityEngine.Object, GameObject, Component, Behaviour,
-// MonoBehaviour) and its player loop. No renderer or physics: it runs the scripts' life cycle by
-// reflection, as Unity documents it. The host drives it through Host (Host.cs).
+// MonoBehaviour) and its player loop. No renderer; the only physics is Physics2D's trigger contacts.
+// It runs the scripts' life cycle by reflection, as Unity documents it. The host drives it through Host (Host.cs).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -457,6 +457,7 @@ namespace UnityEngine
 					Call(mb, "Start");
 				}
 			Each("FixedUpdate");
+			Physics2D.Step();
 			Each("Update");
 			foreach (Invocation i in invokes.OrderBy(i => i.at).ToList())
 			{
