@@ -27,6 +27,25 @@ public static class GameScene
 		return Host.Objects.Where(o => o.GetComponent<OpponentControllScript>() != null && o.activeInHierarchy).ToArray();
 	}
 
+	/// <summary>Touches just ahead of the player up the pitch until a try is scored.</summary>
+	public static void ScoreTry()
+	{
+		for (int i = 0; i < 120 && !AppSettings.IsTouchdown; i++)
+		{
+			Host.TouchWorld(AppSettings.PlayerObject.transform.position + new Vector3(0, 4, 0));
+			Host.Step();
+		}
+		Host.Release();
+	}
+
+	/// <summary>Holds the player up the pitch, in the opponents' reach, until one tackles him.</summary>
+	public static void Tackle()
+	{
+		Host.TouchWorld(new Vector2(0, 5));
+		for (int i = 0; i < 900 && AppSettings.PlayerObject.activeSelf; i++) Host.Step();
+		Host.Release();
+	}
+
 	static GameObject Make(string name, GameObject parent = null, bool active = true, bool ui = false)
 	{
 		GameObject go = ui ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);

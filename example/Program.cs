@@ -34,20 +34,13 @@ public static class Program
 			+ ", control " + ScriptManager.playerController.enabled);
 
 		Console.WriteLine("== running up the pitch to the try zone");
-		for (int i = 0; i < 120 && AppSettings.Level == 0; i++)
-		{
-			Host.TouchWorld(AppSettings.PlayerObject.transform.position + new Vector3(0, 4, 0));
-			Host.Step();
-		}
-		Host.Release();
+		GameScene.ScoreTry();
 		State("try scored");
 		Host.Run(0.6f);
 		State("next try, second wave");
 
 		Console.WriteLine("== steering toward (0, 5) and holding");
-		Host.TouchWorld(new Vector2(0, 5));
-		for (int i = 0; i < 900 && AppSettings.PlayerObject.activeSelf; i++) Host.Step();
-		Host.Release();
+		GameScene.Tackle();
 		Console.WriteLine("== tackled: player active " + AppSettings.PlayerObject.activeSelf + ", fight at " + GameScene.Find("Fight").transform.position
 			+ ", tackled screen " + GameScene.Find("TackledCanvas").activeSelf + ", retry free " + GameScene.Find("RetryFree").activeSelf);
 		for (int s = 0; s < 11; s++)

@@ -22,8 +22,8 @@ public class GameOverTests : Play
 		ObscuredPrefs.SetInt("gamesToRate", 4);
 		ObscuredPrefs.SetInt("total", 5);
 		StartRun();
-		ScoreTry();
-		Tackle();
+		GameScene.ScoreTry();
+		GameScene.Tackle();
 		Host.Run(11f);
 		Assert.True(AppSettings.IsGameOver && Find("GameOverCamera").activeSelf && Find("GameOverCanvas").activeSelf);
 		Assert.True(Find("RatePopUp").activeSelf);

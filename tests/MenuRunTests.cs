@@ -153,7 +153,7 @@ public class MenuRunTests : Play
 	public void ATryScoredInPlayCountsAndBringsTheNextWave()
 	{
 		StartRun();
-		ScoreTry();
+		GameScene.ScoreTry();
 		int before = GameScene.ActiveOpponents().Length;
 		Host.Run(0.55f);
 		Assert.Equal("1", Get<SpriteFont>("UICameraCounter").text);

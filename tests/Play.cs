@@ -33,25 +33,6 @@ public abstract class Play
 		Tap(GameScene.StartZone);
 	}
 
-	/// <summary>Touches just ahead of the player up the pitch until a try is scored.</summary>
-	protected static void ScoreTry()
-	{
-		for (int i = 0; i < 120 && !AppSettings.IsTouchdown; i++)
-		{
-			Host.TouchWorld(Player.transform.position + new Vector3(0, 4, 0));
-			Host.Step();
-		}
-		Host.Release();
-	}
-
-	/// <summary>Holds the player up the pitch, in the opponents' reach, until one tackles him.</summary>
-	protected static void Tackle()
-	{
-		Host.TouchWorld(new Vector2(0, 5));
-		for (int i = 0; i < 900 && Player.activeSelf; i++) Host.Step();
-		Host.Release();
-	}
-
 	protected static void Tap(Vector2 world)
 	{
 		Host.TouchWorld(world);

@@ -18,7 +18,7 @@ public class TackledRetryTests : Play
 	public void AnOpponentWalkingIntoThePlayerTacklesHim()
 	{
 		StartRun();
-		Tackle();
+		GameScene.Tackle();
 		Assert.False(Player.activeSelf);
 		Assert.Equal(Player.transform.position, Find("Fight").transform.position);
 		Assert.True(Find("TackledCanvas").activeSelf);
@@ -98,7 +98,7 @@ public class TackledRetryTests : Play
 	public void TheFreeRetryLoadsTheRestartedLevel()
 	{
 		StartRun();
-		Tackle();
+		GameScene.Tackle();
 		Assert.False(Find("RetryAd").activeSelf);
 		Get<TackleRetryButton2>("RetryButtons").RetryFreeButton();
 		Assert.Equal(1, ObscuredPrefs.GetInt("retries_this_session"));

@@ -220,7 +220,7 @@ namespace UnityEngine
 					Collider2D a = all[i], b = all[j];
 					if (a.gameObject == b.gameObject || GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer) || !Overlap(a, b)) continue;
 					now.Add(Tuple.Create(a, b));
-					if (touching.Contains(Tuple.Create(a, b)) || touching.Contains(Tuple.Create(b, a))) continue;
+					if (touching.Contains(Tuple.Create(a, b))) continue;
 					Engine.Send(a.gameObject, "OnTriggerEnter2D", b);
 					Engine.Send(b.gameObject, "OnTriggerEnter2D", a);
 				}
