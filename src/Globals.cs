@@ -234,9 +234,8 @@ public class Globals
         {
 
             float iVarVal = 0;
-            // Parsing uses the current culture, so the decimal separator follows the device
-            // locale.
-            if(float.TryParse(strVarVal, out iVarVal))
+            // Remote values always use a dot, whatever the device locale.
+            if(float.TryParse(strVarVal, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out iVarVal))
             {
                 iDefaultVal = iVarVal;
             }

@@ -3,6 +3,8 @@ using UnityEngine.UI;
 
 public class MGTextureUpdater : MonoBehaviour {
 
+	private Sprite mgSprite;
+
 	void Start () {
 		
 	}
@@ -36,9 +38,14 @@ public class MGTextureUpdater : MonoBehaviour {
 		Texture2D mgTexture = RGMoreGameManger.Instance.GetMoreGamePreviewImage ();
 		if(mgTexture != null)
 		{
-			// Builds a sprite over the whole texture with a centred pivot; a null texture leaves
-			// the current sprite unchanged.
-			moreGameButton.image.sprite = Sprite.Create(mgTexture, new Rect(0,0,mgTexture.width, mgTexture.height), new Vector2(0.5f, 0.5f));	
+			// Builds a sprite over the whole texture with a centred pivot, in place of the one
+			// built before; a null texture leaves the current sprite unchanged.
+			if (mgSprite != null)
+			{
+				Destroy(mgSprite);
+			}
+			mgSprite = Sprite.Create(mgTexture, new Rect(0,0,mgTexture.width, mgTexture.height), new Vector2(0.5f, 0.5f));
+			moreGameButton.image.sprite = mgSprite;
 		}
 	}
 	

@@ -79,9 +79,7 @@ public class PauseCounterAnimationScript : MonoBehaviour {
 
 	public void AnimatePauseBackward(){
 		animateBackward = true;
-		// Started by reference, so StopCoroutine by name cannot stop it; only the animateBackward
-		// flag ends it.
-		StartCoroutine(AnimateBackward());
+		StartCoroutine("AnimateBackward");
 	}
 
 	public void StopAnimating(){

@@ -152,11 +152,11 @@ public class ShopControllerScript : MonoBehaviour {
         }
         else
         {
-            select.SetActive(true);
+            select.SetActive(!selectLocked.activeSelf);
             unlock.gameObject.SetActive(false);
         }
 
-        // Skin 0 never changes the new badge, so the badge keeps whatever state it had before.
+        // Skin 0 is never new, so the badge is hidden there.
         if (skinID > 0)
         {
             if (isNew[skinID])
@@ -168,6 +168,7 @@ public class ShopControllerScript : MonoBehaviour {
                 newSkin.SetActive(false);
             }
         }
+        else newSkin.SetActive(false);
 
         // Viewing the newest-unlocked team clears the marker. Any marker above the current index
         // lights the badge on the forward button.

@@ -34,6 +34,11 @@ public class HelperTests : Play
 		Variables();
 		Assert.Equal(5, Globals.GetGameVariableValueInt("lives", 3));
 		Assert.Equal(2.5f, Globals.GetGameVariableValueFloat("speed", 1));
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		float commaLocale = Globals.GetGameVariableValueFloat("speed", 1);
+		System.Globalization.CultureInfo.CurrentCulture = culture;
+		Assert.Equal(2.5f, commaLocale);
 	}
 
 	[Fact]
@@ -108,7 +113,7 @@ public class HelperTests : Play
 		return Find("Name").GetComponent<LetterSpacing>();
 	}
 
-	static float[] Xs(Mesh mesh) { return mesh.vertices.Where((v, i) => i % 4 == 0).Select(v => v.x).ToArray(); }
+	static float[] Xs(Mesh mesh) { return mesh.vertices.Where((v, i) => i % 6 == 5).Select(v => v.x).ToArray(); }
 
 	[Fact]
 	public void LetterSpacingMovesEachGlyphByItsPlaceInTheLine()
@@ -117,7 +122,7 @@ public class HelperTests : Play
 		spacing.spacing = 10;
 		spacing.spacing = 10;
 		Assert.Equal(1, Host.Dirtied(Get<Text>("Name")));
-		Mesh mesh = new Mesh { vertices = new Vector3[20] };
+		Mesh mesh = new Mesh { vertices = new Vector3[30] };
 		spacing.ModifyMesh(mesh);
 		Assert.Equal(new[] { 0f, 2f, 0f, 0f, 2f }, Xs(mesh));
 		spacing.enabled = false;
@@ -130,11 +135,11 @@ public class HelperTests : Play
 	{
 		LetterSpacing spacing = Spacing(TextAnchor.MiddleCenter);
 		spacing.spacing = 10;
-		VertexHelper vh = new VertexHelper(new Mesh { vertices = new Vector3[20] });
+		VertexHelper vh = new VertexHelper(new Mesh { vertices = new Vector3[30] });
 		spacing.ModifyMesh(vh);
 		List<UIVertex> verts = new List<UIVertex>();
 		vh.GetUIVertexStream(verts);
-		Assert.Equal(new[] { -1f, -1f, -1f, -1f, 1f, 1f, 1f, 1f, 0f, 0f, 0f, 0f, -1f, -1f, -1f, -1f, 1f, 1f, 1f, 1f }, verts.Select(v => v.position.x));
+		Assert.Equal(new[] { -1f, 1f, 0f, -1f, 1f }.SelectMany(x => Enumerable.Repeat(x, 6)), verts.Select(v => v.position.x));
 	}
 
 	[Fact]

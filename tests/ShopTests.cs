@@ -39,7 +39,7 @@ public class ShopTests : Play
 		Assert.Equal("AUSTRALIA", Name);
 		Assert.Equal("SCORE A TRY", Get<Text>("Info").text);
 		Assert.True(Find("SelectLocked").activeSelf && Find("NewSkinOnButton").activeSelf);
-		Assert.False(Find("NewSkin").activeSelf);
+		Assert.False(Find("NewSkin").activeSelf || Find("Select").activeSelf);
 		Shop.RightButton();
 		Assert.Equal("CANADA", Name);
 		Assert.Equal("UNLOCKED", Get<Text>("Info").text);

@@ -115,14 +115,16 @@ namespace UnityEngine.UI
 
                 for (int c = 0; c < line_.Length; c++)
                 {
-                    // Each glyph is treated as four consecutive vertices.
-                    var index_utf16_x0 = ((glyphIdx * 4) + 0);
-                    var index_utf16_x1 = ((glyphIdx * 4) + 1);
-                    var index_utf16_x2 = ((glyphIdx * 4) + 2);
-                    var index_utf16_x3 = ((glyphIdx * 4) + 3);
-                    // Stops at the first glyph lacking four vertices, leaving later glyphs
+                    // The triangle stream holds six consecutive vertices per glyph, two triangles.
+                    var index_utf16_x0 = ((glyphIdx * 6) + 0);
+                    var index_utf16_x1 = ((glyphIdx * 6) + 1);
+                    var index_utf16_x2 = ((glyphIdx * 6) + 2);
+                    var index_utf16_x3 = ((glyphIdx * 6) + 3);
+                    var index_utf16_x4 = ((glyphIdx * 6) + 4);
+                    var index_utf16_x5 = ((glyphIdx * 6) + 5);
+                    // Stops at the first glyph lacking six vertices, leaving later glyphs
                     // unmoved.
-                    if (index_utf16_x3 > verts.Count - 1)
+                    if (index_utf16_x5 > verts.Count - 1)
                     {
                         return;
                     }
@@ -130,6 +132,8 @@ namespace UnityEngine.UI
                     UIVertex v_utf16_x1 = verts[index_utf16_x1];
                     UIVertex v_utf16_x2 = verts[index_utf16_x2];
                     UIVertex v_utf16_x3 = verts[index_utf16_x3];
+                    UIVertex v_utf16_x4 = verts[index_utf16_x4];
+                    UIVertex v_utf16_x5 = verts[index_utf16_x5];
 
                     // Centred "abc" with letterOffset 2: lineOffset = 2*2*0.5 = 2, so the letters
                     // move -2, 0 and +2.
@@ -139,10 +143,14 @@ namespace UnityEngine.UI
                     v_utf16_x1.position += pos;
                     v_utf16_x2.position += pos;
                     v_utf16_x3.position += pos;
+                    v_utf16_x4.position += pos;
+                    v_utf16_x5.position += pos;
                     verts[index_utf16_x0] = v_utf16_x0;
                     verts[index_utf16_x1] = v_utf16_x1;
                     verts[index_utf16_x2] = v_utf16_x2;
                     verts[index_utf16_x3] = v_utf16_x3;
+                    verts[index_utf16_x4] = v_utf16_x4;
+                    verts[index_utf16_x5] = v_utf16_x5;
                     glyphIdx++;
                 }
                 glyphIdx++; // skip character representing newline
