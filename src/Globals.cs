@@ -139,9 +139,7 @@ public class Globals
     /// </summary>
     public static string GetFileData(string path)
     {
-        string strFileData = null;
-
-        strFileData = PluginsManager.GetFileData(path);
+        string strFileData = PluginsManager.GetFileData(path);
 
         if(strFileData == null)
         {

@@ -43,7 +43,7 @@ public class Invincibility : MonoBehaviour {
 			if (on && tempTimer > blinkingSpeed) {
 				on = false;
 				tempTimer = 0;
-			} else if (!on && 1f*tempTimer > blinkingSpeed) {
+			} else if (!on && tempTimer > blinkingSpeed) {
 				on = true;
 				tempTimer = 0;
 			}

@@ -171,9 +171,8 @@ public class MenuManagerScript : MonoBehaviour
 				unlockPlayer.Add (i);
 			}
 		}
-		int s = 0;
 		// If no key is unlocked the list is empty and indexing it throws.
-		s = Random.Range (0, unlockPlayer.Count);
+		int s = Random.Range (0, unlockPlayer.Count);
 		Debug.Log ("randomized player = " + unlockPlayer [s]);
 		playerSpawner.SelectSkin (unlockPlayer [s]);
 

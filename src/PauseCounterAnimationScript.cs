@@ -22,7 +22,7 @@ public class PauseCounterAnimationScript : MonoBehaviour {
 	void Awake(){
 		instance = this;
 		img = GetComponent<UnityEngine.UI.Image>();
-		counterTransform = this.gameObject.transform.parent.gameObject.transform;
+		counterTransform = transform.parent;
 	}
 
 	void Start(){
@@ -91,7 +91,7 @@ public class PauseCounterAnimationScript : MonoBehaviour {
 
 	public bool IsPauseEnded(){
 		// The pause counts as over once the fill has drained to zero.
-		return img.fillAmount<=0f?true:false;
+		return img.fillAmount<=0f;
 	}
 
 }

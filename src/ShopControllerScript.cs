@@ -298,7 +298,7 @@ public class ShopControllerScript : MonoBehaviour {
         Debug.Log("unlocking HERO by button");
         ObscuredPrefs.Save();
         like.SetActive(false);
-        select.gameObject.SetActive(true);
+        select.SetActive(true);
         socialController.CheckAchievements();
     }
 

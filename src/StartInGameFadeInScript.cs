@@ -74,7 +74,7 @@ public class StartInGameFadeInScript : MonoBehaviour {
     }
 
     private void DisableBlinking() {
-        AppSettings.PlayerObject.gameObject.GetComponent<Invincibility>().disableBlinking();
+        AppSettings.PlayerObject.GetComponent<Invincibility>().disableBlinking();
         Invoke("DisableInvincibility", 0.5f);
     }
 

@@ -73,7 +73,7 @@ namespace UnityEngine.UI
             Vector3 pos;
             // Spacing is in hundredths of font size, e.g. spacing 10 at fontSize 20 gives 2 units
             // per letter.
-            float letterOffset = spacing * (float)text.fontSize / 100f;
+            float letterOffset = spacing * text.fontSize / 100f;
             float alignmentFactor = 0f;
             int glyphIdx = 0;
             switch (text.alignment)
@@ -137,7 +137,7 @@ namespace UnityEngine.UI
 
                     // Centred "abc" with letterOffset 2: lineOffset = 2*2*0.5 = 2, so the letters
                     // move -2, 0 and +2.
-                    pos = Vector3.right * ((letterOffset * (float)c) - lineOffset); // position to offset letter by
+                    pos = Vector3.right * ((letterOffset * c) - lineOffset); // position to offset letter by
 
                     v_utf16_x0.position += pos;
                     v_utf16_x1.position += pos;
