@@ -4,18 +4,18 @@ public class MovePauseBar : MonoBehaviour {
 
 	private RectTransform rectTransform;
 
-	private Vector3 pos1;
-	private Vector3 pos2;
-	private Vector3 pos3;
+	private Vector3 twoDigitsPos;
+	private Vector3 threeDigitsPos;
+	private Vector3 oneDigitPos;
 
 	// Use this for initialization
 	void Start () {
 
 		rectTransform = this.GetComponent<RectTransform>();
 
-		pos1 = new Vector3(-55.0f,-80.0f,0.0f);
-		pos2 = new Vector3(-135.0f,-80.0f,0.0f);
-		pos3 = new Vector3(0.0f,-80.0f,0.0f);
+		twoDigitsPos = new Vector3(-55.0f,-80.0f,0.0f);
+		threeDigitsPos = new Vector3(-135.0f,-80.0f,0.0f);
+		oneDigitPos = new Vector3(0.0f,-80.0f,0.0f);
 
 	}
 	
@@ -26,15 +26,15 @@ public class MovePauseBar : MonoBehaviour {
 		// -55, below that 0.
 		if (AppSettings.Level >= 100) {
 
-			rectTransform.anchoredPosition = pos2;
+			rectTransform.anchoredPosition = threeDigitsPos;
 		}
 		else if (AppSettings.Level >= 10) {
 
-			rectTransform.anchoredPosition = pos1;
+			rectTransform.anchoredPosition = twoDigitsPos;
 		}
 		else {
 
-			rectTransform.anchoredPosition = pos3;
+			rectTransform.anchoredPosition = oneDigitPos;
 		}
 
 	}

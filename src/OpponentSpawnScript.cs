@@ -34,7 +34,7 @@ public class OpponentSpawnScript : MonoBehaviour
 				
 				// One pool lane is picked per wave, so every opponent in the wave comes from the
 				// same slot.
-				int ra2 = lane [UnityEngine.Random.Range (0, lane.Length)];
+				int enemyType = lane [UnityEngine.Random.Range (0, lane.Length)];
 
 				// Reads the wave entry for actualLevel; once it goes past the end of
 				// LevelList.List, indexing throws.
@@ -42,16 +42,16 @@ public class OpponentSpawnScript : MonoBehaviour
 						Setup s = LevelList.List [actualLevel].Enemies [i];
 						for (int j = 0; j < s.es; j++) {
 								// The int Range overloads exclude w2 and h2.
-								Vector2 rl = sizeScript.GetPosition (UnityEngine.Random.Range (s.w1, s.w2), UnityEngine.Random.Range (s.h1, s.h2));
-								GameObject enemy = EnemyPoolerScript.current.GetPooledObject (ra2);
-								enemy.transform.position = new Vector3 (rl.x, rl.y, -1);
+								Vector2 spawnPos = sizeScript.GetPosition (UnityEngine.Random.Range (s.w1, s.w2), UnityEngine.Random.Range (s.h1, s.h2));
+								GameObject enemy = EnemyPoolerScript.current.GetPooledObject (enemyType);
+								enemy.transform.position = new Vector3 (spawnPos.x, spawnPos.y, -1);
 								enemy.SetActive (true);
 						}
 
 						for (int j = 0; j < s.eb; j++) {
-								Vector2 rl = sizeScript.GetPosition (UnityEngine.Random.Range (s.w1, s.w2), UnityEngine.Random.Range (s.h1, s.h2));
-								GameObject enemy = EnemyBigPoolerScript.current.GetPooledObject (ra2);
-								enemy.transform.position = new Vector3 (rl.x, rl.y, -1);
+								Vector2 spawnPos = sizeScript.GetPosition (UnityEngine.Random.Range (s.w1, s.w2), UnityEngine.Random.Range (s.h1, s.h2));
+								GameObject enemy = EnemyBigPoolerScript.current.GetPooledObject (enemyType);
+								enemy.transform.position = new Vector3 (spawnPos.x, spawnPos.y, -1);
 								enemy.SetActive (true);
 						}
 				}
